@@ -51,13 +51,11 @@ public class MenuTests : Play
     public void FinalWinGoesToStartOrQuits()
     {
         GlobalVolume.IntroDone = false;
-        Engine.Load("FinalWinScene");
-        Game.Run(1);
+        Open("FinalWinScene");
         Type("click ToStart");
         Assert.Contains("scene StartScreen", Out);
         Assert.True(GlobalVolume.IntroDone);
-        Engine.Load("FinalWinScene");
-        Game.Run(1);
+        Open("FinalWinScene");
         Type("click ToExit");
         Assert.True(Engine.quit);
     }

@@ -32,6 +32,12 @@ public abstract class Play
     protected static string Pos(string name) => Obj(name).transform.position.ToString();
     protected static string Sprite(string name) => Obj(name).GetComponent<SpriteRenderer>().sprite?.name;
 
+    protected static void Open(string scene)
+    {
+        Engine.Load(scene);
+        Game.Run(1);
+    }
+
     // Opens level n from the hub, the levels before it won.
     protected void Level(int n)
     {
