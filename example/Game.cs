@@ -60,6 +60,8 @@ public static class Game
                 case "show":
                     Show(Named(w[1], false));
                     return;
+                case null:
+                    return;
                 default:
                     Engine.Out.WriteLine("commands: click, choose, slide, drag, key, wait, show");
                     return;

@@ -16,7 +16,7 @@ namespace UnityEngine
         public const float frameTime = 1 / 60f;
         public static TextWriter Out = Console.Out;
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        public static double time;
+        static double time;
         public static bool quit;
         public static bool mouse; // the host holds the button down
         public static KeyCode? key; // down for the next frame
