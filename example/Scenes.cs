@@ -251,8 +251,7 @@ public static class Scenes
         }
 
         if (covers.Count == 3) {
-            var totems = code.ATD = Obj("ATD");
-            var all = totems.AddComponent<allTotemsDestroyed>();
+            var all = (code.ATD = Obj("ATD")).AddComponent<allTotemsDestroyed>();
             (all.totem1, all.totem2, all.totem3) = (guards[0], guards[1], guards[2]);
             (all.block1, all.block2, all.block3) = (covers[0], covers[1], covers[2]);
             (all.exit1, all.exit2, all.exit3) = (exits[0], exits[1], exits[2]);
