@@ -114,6 +114,8 @@ public class LevelTests : Play
         Type("click Start", "wait 1.5");
         Assert.True(Obj("Error").activeSelf);
         Assert.Equal("(0, 0, 0)", Pos("Player"));
+        Assert.DoesNotContain("Exception", RunIn("Level_1", "Repeat 3", "Move 4"));
+        Assert.True(Obj("Error").activeSelf);
     }
 
     [Fact]
@@ -159,6 +161,7 @@ public class LevelTests : Play
         Assert.Contains("FXSpeaker plays attack", Out);
         Type("wait 0.5");
         Assert.Equal("(1.86, 0, 0)", Pos("AtkRt"));
+        Assert.Equal((0f, 180f), (Obj("AtkRt").transform.rotation.z, Obj("AtkLf").transform.rotation.z));
     }
 
     [Fact]

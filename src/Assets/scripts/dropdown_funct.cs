@@ -162,6 +162,7 @@ public class dropdown_funct : MonoBehaviour
                             yield return StartCoroutine(Wait(.5f, findFunc(sortedCode[index]),index));
                         } else {
                             noRep = true;
+                            break;
                         }
                         i++;
                     }
@@ -177,6 +178,7 @@ public class dropdown_funct : MonoBehaviour
                             yield return StartCoroutine(Wait(.5f, findFunc(sortedCode[index]),index));
                         } else {
                             noRep = true;
+                            break;
                         }
                         i++;
                     }
@@ -192,6 +194,7 @@ public class dropdown_funct : MonoBehaviour
                             yield return StartCoroutine(Wait(.5f, findFunc(sortedCode[index]),index));
                         }   else {
                             noRep = true;
+                            break;
                         }
                         i++;
                     }
