@@ -255,33 +255,33 @@ public class dropdown_funct : MonoBehaviour
         showError.SetActive(false);
         
         for(int i = 0; i < guards.Length; i+=1) {
-            GuardUI ref2 = guards[i].GetComponent<GuardUI>();
-            if(ref2 != null) {
-                ref2.Reset();
+            GuardUI guardUI = guards[i].GetComponent<GuardUI>();
+            if(guardUI != null) {
+                guardUI.Reset();
             }
         }
 
         if(GlobalVolume.level3Unlock) {
             if(!(ATD == null)) {
-                allTotemsDestroyed ref3 = ATD.GetComponent<allTotemsDestroyed>();
-                ref3.Reset();
+                allTotemsDestroyed totems = ATD.GetComponent<allTotemsDestroyed>();
+                totems.Reset();
             }
         }
     }
     void ShowAttack(int UDLR) {
         access = GameObject.FindGameObjectWithTag("Player");
-        Attack ref1 = access.GetComponent<Attack>();
+        Attack attack = access.GetComponent<Attack>();
         if(UDLR==1) {
-            StartCoroutine(ref1.SpriteModify(0));
+            StartCoroutine(attack.SpriteModify(0));
             Debug.Log("ATTACK UP");
         } else if(UDLR==2) {
-            StartCoroutine(ref1.SpriteModify(1));
+            StartCoroutine(attack.SpriteModify(1));
             Debug.Log("ATTACK DOWN");
         } else if(UDLR==3) {
-            StartCoroutine(ref1.SpriteModify(2));
+            StartCoroutine(attack.SpriteModify(2));
             Debug.Log("ATTACK LEFT");
         } else if(UDLR==4) {
-            StartCoroutine(ref1.SpriteModify(3));
+            StartCoroutine(attack.SpriteModify(3));
             Debug.Log("ATTACK RIGHT");
         }
     }
